@@ -1,0 +1,13 @@
+using System;
+using Foundation;
+using AppKit;
+
+namespace MacMBoxExport
+{
+	public partial class ViewController : NSViewController
+	{
+		public ViewController(IntPtr handle) : base(handle)
+		{
+		}
+	}
+}

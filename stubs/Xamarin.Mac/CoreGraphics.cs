@@ -1,0 +1,29 @@
+// Stands in for Xamarin.Mac's CoreGraphics on machines without macOS: only the members MacMBoxExport calls.
+namespace CoreGraphics
+{
+	public struct CGSize
+	{
+		public CGSize(double width, double height)
+		{
+			Width = width;
+			Height = height;
+		}
+
+		public double Width { get; }
+		public double Height { get; }
+	}
+
+	public struct CGRect
+	{
+		public CGRect(double x, double y, double width, double height)
+		{
+			X = x;
+			Y = y;
+			Size = new CGSize(width, height);
+		}
+
+		public double X { get; }
+		public double Y { get; }
+		public CGSize Size { get; }
+	}
+}
