@@ -104,12 +104,17 @@ namespace AppKit
 			return new NSStoryboard(XDocument.Load(Path.Combine(AppContext.BaseDirectory, name + ".storyboard")).Root);
 		}
 
+		public virtual NSObject InstantiateControllerWithIdentifier(string identifier)
+		{
+			return Instantiate(Find("storyboardIdentifier", identifier));
+		}
+
 		internal XElement Find(string attribute, string value)
 		{
 			return Document.Descendants().First(e => (string)e.Attribute(attribute) == value);
 		}
 
-		// Creates a view controller scene's controller, its view and controls, and joins its outlets and actions.
+		// Creates a view controller scene's controller, its view and controls, and joins its outlets, actions and sheet segues.
 		internal NSViewController Instantiate(XElement scene)
 		{
 			Type type = AppDomain.CurrentDomain.GetAssemblies()
@@ -117,6 +122,7 @@ namespace AppKit
 				.SelectMany(a => a.GetTypes())
 				.First(t => t.GetCustomAttribute<RegisterAttribute>()?.Name == (string)scene.Attribute("customClass"));
 			NSViewController controller = (NSViewController)Activator.CreateInstance(type, Members, null, new object[] { IntPtr.Zero }, null);
+			controller.Title = (string)scene.Attribute("title");
 			var objects = new Dictionary<string, NSObject> { [(string)scene.Attribute("id")] = controller };
 			XElement view = scene.Element("view");
 			controller.View = new NSView { Frame = Frame(view) };
@@ -132,6 +138,15 @@ namespace AppKit
 				foreach (XElement action in element.Descendants("action"))
 				{
 					((NSButton)control).Pressed += () => Send(objects[(string)action.Attribute("target")], (string)action.Attribute("selector"), control);
+				}
+				foreach (XElement segue in element.Descendants("segue").Where(s => (string)s.Attribute("kind") == "sheet"))
+				{
+					((NSButton)control).Pressed += () =>
+					{
+						NSViewController destination = Instantiate(Find("id", (string)segue.Attribute("destination")));
+						controller.PrepareForSegue(new NSStoryboardSegue((string)segue.Attribute("identifier"), destination), control);
+						controller.PresentViewControllerAsSheet(destination);
+					};
 				}
 			}
 			foreach (XElement outlet in scene.Descendants("outlet"))
@@ -156,8 +171,23 @@ namespace AppKit
 		}
 	}
 
+	public class NSStoryboardSegue : NSObject
+	{
+		internal NSStoryboardSegue(string identifier, NSObject destinationController)
+		{
+			Identifier = identifier;
+			DestinationController = destinationController;
+		}
+
+		public string Identifier { get; }
+
+		public NSObject DestinationController { get; }
+	}
+
 	public class NSViewController : NSObject
 	{
+		internal string Title;
+
 		public NSViewController(IntPtr handle) : base(handle)
 		{
 		}
@@ -176,6 +206,16 @@ namespace AppKit
 
 		public virtual void ViewWillDisappear()
 		{
+		}
+
+		public virtual void PrepareForSegue(NSStoryboardSegue segue, NSObject sender)
+		{
+		}
+
+		// The sheet gets a window of its own, which is the front window until it is dismissed.
+		public virtual void PresentViewControllerAsSheet(NSViewController viewController)
+		{
+			NSApplication.Show(viewController, viewController.Title);
 		}
 
 		public virtual void DismissViewController(NSViewController viewController)
@@ -265,7 +305,7 @@ namespace AppKit
 		// The host's modal alert: it is printed, and its first button is taken.
 		public nint RunModal()
 		{
-			Console.WriteLine("[" + AlertStyle + "] " + MessageText + " " + InformativeText);
+			Console.WriteLine("[" + AlertStyle + "] " + MessageText + ": " + InformativeText);
 			return 1000;
 		}
 	}

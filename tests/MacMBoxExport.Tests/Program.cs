@@ -21,17 +21,29 @@ namespace MacMBoxExport.Tests
 		public static string Run(string strInput)
 		{
 			TextReader oldIn = Console.In;
-			TextWriter oldOut = Console.Out;
-			StringWriter output = new StringWriter();
 			Console.SetIn(new StringReader(strInput));
-			Console.SetOut(output);
 			try
 			{
-				typeof(ActivateLicDlg).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
+				return Capture(() => typeof(ActivateLicDlg).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] }));
 			}
 			finally
 			{
 				Console.SetIn(oldIn);
+			}
+		}
+
+		// Gives back what the action printed, its alerts among it.
+		public static string Capture(Action action)
+		{
+			TextWriter oldOut = Console.Out;
+			StringWriter output = new StringWriter();
+			Console.SetOut(output);
+			try
+			{
+				action();
+			}
+			finally
+			{
 				Console.SetOut(oldOut);
 			}
 			return output.ToString();
