@@ -160,8 +160,8 @@ namespace AppKit
 
 		static CGRect Frame(XElement element)
 		{
-			XElement rect = element.Elements("rect").FirstOrDefault(r => (string)r.Attribute("key") == "frame");
-			return rect == null ? new CGRect() : new CGRect((double)rect.Attribute("x"), (double)rect.Attribute("y"), (double)rect.Attribute("width"), (double)rect.Attribute("height"));
+			XElement rect = element.Elements("rect").First(r => (string)r.Attribute("key") == "frame");
+			return new CGRect((double)rect.Attribute("x"), (double)rect.Attribute("y"), (double)rect.Attribute("width"), (double)rect.Attribute("height"));
 		}
 
 		static void Send(NSObject target, string selector, NSObject sender)
@@ -291,8 +291,7 @@ namespace AppKit
 	public enum NSAlertStyle
 	{
 		Warning,
-		Informational,
-		Critical
+		Informational
 	}
 
 	public class NSAlert : NSObject
