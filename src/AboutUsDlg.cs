@@ -40,8 +40,10 @@ namespace MacMBoxExport
                 Support.Title = Constants.ABOUTUS_SUPPORT;
                 Sales.Title = Constants.ABOUTUS_SALES;
             }
-            catch
+            catch (Exception ex)
             {
+                string strException = string.Format("{0} exception caught", ex);
+                Log.WriteErrorLog(" " + strException + " in AUD.VWA01");
             }
 		}
 
