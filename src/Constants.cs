@@ -71,7 +71,7 @@ namespace MacMBoxExport
         public bool State { get; set; } = true;
         public Tab2Table Parent{ get; }
         public bool IsItemGroup => Tab2TableList.Count > 0;
-        public Tab2Table(Tab2Table parent) => (Parent) = (parent);
+        public Tab2Table(Tab2Table parent) => Parent = parent;
         public Tab2Table(string title) => Files = title;
         public void SetStateToChildren(bool state)
         {
